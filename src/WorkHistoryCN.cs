@@ -22,8 +22,7 @@ public static class WorkHistoryCNMod
     /// </summary>
     static WorkHistoryCNMod()
     {
-        var h = new Harmony("cn.workhistory.chinesesimp");
-        h.PatchAll();
+        new Harmony("cn.workhistory.chinesesimp").PatchAll();
         Log.Message("[Work History CN] 汉化补丁已加载。");
     }
 }
