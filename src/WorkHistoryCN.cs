@@ -131,7 +131,7 @@ internal static class Patch_DoWindowContents
         var type = __instance.GetType();
         // These unboxing casts assume the fields are declared exactly int and bool. Each value is
         // copied into a local so that it can be passed by ref to the Listing_Standard controls.
-        int vcr = (int)type.GetField("visibleCategoryRows").GetValue(__instance);
+        int visibleCategoryRows = (int)type.GetField("visibleCategoryRows").GetValue(__instance);
         bool trackSleep = (bool)type.GetField("trackSleep").GetValue(__instance);
         bool trackJoy = (bool)type.GetField("trackJoy").GetValue(__instance);
         bool trackMeal = (bool)type.GetField("trackMeal").GetValue(__instance);
@@ -146,10 +146,10 @@ internal static class Patch_DoWindowContents
         Listing_Standard ls = new Listing_Standard();
         ls.Begin(inRect);
 
-        ls.Label(string.Format("折叠前显示的分类行数（\"+N 更多\"）：{0}", vcr));
+        ls.Label(string.Format("折叠前显示的分类行数（\"+N 更多\"）：{0}", visibleCategoryRows));
         // Slider returns a float limited to 3 through 25, which is rounded to an int. For example,
         // a drag to 7.6 stores 8.
-        vcr = Mathf.RoundToInt(ls.Slider(vcr, 3, 25));
+        visibleCategoryRows = Mathf.RoundToInt(ls.Slider(visibleCategoryRows, 3, 25));
 
         ls.GapLine();
         ls.Label("追踪以下合成分类：");
@@ -170,7 +170,7 @@ internal static class Patch_DoWindowContents
 
         // The edited locals are written back only after ls.End(). Changes made this frame reach
         // the settings object only through these SetValue calls.
-        type.GetField("visibleCategoryRows").SetValue(__instance, vcr);
+        type.GetField("visibleCategoryRows").SetValue(__instance, visibleCategoryRows);
         type.GetField("trackSleep").SetValue(__instance, trackSleep);
         type.GetField("trackJoy").SetValue(__instance, trackJoy);
         type.GetField("trackMeal").SetValue(__instance, trackMeal);
