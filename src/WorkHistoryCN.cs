@@ -27,7 +27,7 @@ public static class WorkHistoryCNMod
     }
 }
 
-// ---- 1. Data.WorkHistoryGameComponent.LabelForRange (static) ----
+// ---- Data.WorkHistoryGameComponent.LabelForRange (static) ----
 [HarmonyPatch]
 internal static class Patch_LabelForRange
 {
@@ -52,7 +52,7 @@ internal static class Patch_LabelForRange
     }
 }
 
-// ---- 2. Data.Categorizer: localize _idxToLabel after EnsureBuilt ----
+// ---- Data.Categorizer: localize _idxToLabel after EnsureBuilt ----
 [HarmonyPatch]
 internal static class Patch_Categorizer_EnsureBuilt
 {
@@ -104,7 +104,7 @@ internal static class Patch_Categorizer_EnsureBuilt
     }
 }
 
-// ---- 3. WorkHistoryMod.SettingsCategory ----
+// ---- WorkHistoryMod.SettingsCategory ----
 [HarmonyPatch]
 internal static class Patch_SettingsCategory
 {
@@ -117,7 +117,7 @@ internal static class Patch_SettingsCategory
     }
 }
 
-// ---- 4. WorkHistorySettings.DoWindowContents (replacement patch) ----
+// ---- WorkHistorySettings.DoWindowContents (replacement patch) ----
 [HarmonyPatch]
 internal static class Patch_DoWindowContents
 {
@@ -188,7 +188,7 @@ internal static class Patch_DoWindowContents
     }
 }
 
-// ---- 5. InspectPaneOverlay.Draw transpiler: "No data in this range yet." ----
+// ---- InspectPaneOverlay.Draw transpiler: "No data in this range yet." ----
 [HarmonyPatch]
 internal static class Patch_Draw_Strings
 {
@@ -208,7 +208,7 @@ internal static class Patch_Draw_Strings
     }
 }
 
-// ---- 6. InspectPaneOverlay.DrawBars transpiler: Ldstr ops ----
+// ---- InspectPaneOverlay.DrawBars transpiler: Ldstr ops ----
 [HarmonyPatch]
 internal static class Patch_DrawBars_Strings
 {
